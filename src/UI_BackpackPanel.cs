@@ -292,7 +292,7 @@ public class UI_BackpackPanel : MonoBehaviour
         return false;
     }
 
-    public bool IsHaveTheResource(string id, float count, bool isReduce)
+    public bool IsHaveTheResource(string id, float count = 1, bool isReduce = true)
     {
         for (int i = 0; i < items.Length; i++)
         {
@@ -397,7 +397,6 @@ public class UI_BackpackPanel : MonoBehaviour
         if (selectIndex == -1) {
             return;
         }
-        selectItemWeightTxt.text = getWeightByIndex (selectIndex).ToString ("0.00");
         if (items[selectIndex].resourceObj) {
             selectFlagObj.SetActive (true);
             selectFlagObj.transform.position = items[selectIndex].transform.position;
@@ -416,6 +415,7 @@ public class UI_BackpackPanel : MonoBehaviour
             useBtn.interactable = false;
             selectFlagObj.SetActive (false);
         }
+        selectItemWeightTxt.text = getWeightByIndex (selectIndex).ToString ("0.00");
 
         if (items[selectIndex].resourceObj && items[selectIndex].resourceObj.GetComponent<BaseObject> ().IsStack) {
             splitBtn.interactable = true;
