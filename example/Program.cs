@@ -106,7 +106,7 @@ public static class Program
         Engine.RunFrame();
     }
 
-    // As the event system does: a drag starts on a shown item image and drops on the slot under it.
+    // As the event system does: a drag starts on a shown item image and drops on a slot whose image takes rays.
     static void drag(Item from, GameObject to)
     {
         Item target = to == null ? null : to.GetComponent<Item>();
@@ -119,7 +119,10 @@ public static class Program
         PointerEventData data = new PointerEventData { pointerDrag = itemDrag.gameObject, position = new Vector2(10, 10) };
         itemDrag.OnBeginDrag(data);
         itemDrag.OnDrag(data);
-        target.OnDrop(data);
+        if (target.gridImg.raycastTarget)
+        {
+            target.OnDrop(data);
+        }
         itemDrag.OnEndDrag(data);
     }
 
@@ -165,7 +168,11 @@ public static class Program
         Image image = go.GetComponent<Image>();
         if (item != null)
         {
-            string content = !item.gridImg.raycastTarget ? "locked" : item.resourceObj == null ? "empty"
+            if (!item.gridImg.raycastTarget)
+            {
+                return;
+            }
+            string content = item.resourceObj == null ? "empty"
                 : item.resourceObj.GetComponent<BaseObject>().ID + (item.countTxt.enabled ? " x" + item.countTxt.text : string.Empty)
                 + (item.completeImg.enabled ? " durability " + item.completeImg.fillAmount.ToString("0.00") : string.Empty);
             Console.WriteLine("  slot " + go.name + ": " + content);

@@ -266,7 +266,7 @@ public static class Scenes
         GameObject furniture = item("furniture", "Old chair", "旧椅子", 3, 5);
         furniture.AddComponent<BreakUp>().breakUpData = new[] { new BreakUp.Data { ProduceObject = wood, Count = 3 }, new BreakUp.Data { ProduceObject = scrap, Count = 1 } };
         GameObject zombie = enemy("Zombie", "丧尸", 40, 2, 14, 1.2f, 3, 0.2f);
-        GameObject wolf = enemy("Wolf", "狼", 30, 1, 42, 1.5f, 2, 0);
+        GameObject wolf = enemy("Wolf", "狼", 25, 1, 40, 1.5f, 3, 0);
         GameObject bear = enemy("Bear", "熊", 200, 8, 65, 1, 4, 0);
 
         BaseObjectManager objects = new GameObject("BaseObjectManager").AddComponent<BaseObjectManager>();
@@ -312,8 +312,8 @@ public static class Scenes
         {
             character("Hunter", new People.Data { Lucky = 3, Firearms = 5, Make = 2, Cooking = 1, Treatment = 1, Break = 1, BackpackCount = 6 },
                 pistol, 1, pistolAmmo, 10, apple, 2, water, 2, bait, 2).gameObject,
-            character("Doctor", new People.Data { Lucky = 1, Cooking = 2, Treatment = 5, Break = 4, BackpackCount = 8 },
-                bandage, 2, pills, 1, rawMeat, 2, knife, 1, axe, 1, pot, 1, furniture, 1, wood, 2).gameObject,
+            character("Doctor", new People.Data { Lucky = 1, Cooking = 2, Treatment = 5, Break = 4, BackpackCount = 10 },
+                bandage, 2, pills, 1, rawMeat, 2, knife, 1, axe, 1, pot, 1, furniture, 1, wood, 2, key, 1).gameObject,
         };
 
         // The canvas and its panels
@@ -332,9 +332,9 @@ public static class Scenes
         });
         map(mapView, new Vector3(3.86f, 0.83f, 90), new Map.Data
         {
-            Name = "Forest", NameCN = "森林", MapExplain = "Trees, a lake and wolves.", MapExplainCN = "树林、湖和狼。", DangerousLevel = 2, EnemyProbability = 0.4f,
+            Name = "Forest", NameCN = "森林", MapExplain = "Trees, a lake and wolves.", MapExplainCN = "树林、湖和狼。", DangerousLevel = 2, EnemyProbability = 0.2f,
             ResourcesToBeFounds = new[] { found(wood, 3, 0.5f, axe), found(fish, 1, 0.4f, bait, true), found(herb, 2, 0.3f), found(mushroom, 1, 0.3f) },
-            EnemysToBeFounds = new[] { meet(wolf, 0.5f, 5) },
+            EnemysToBeFounds = new[] { meet(wolf, 0.4f, 5) },
         });
         map(mapView, new Vector3(0.86f, 3.83f, 90), new Map.Data
         {
@@ -422,7 +422,7 @@ public static class Scenes
         UI_BackpackPanel backpack = null;
         text("Title", backpackPanel, "backpack");
         Text weight = text("Weight", backpackPanel), gridCount = text("GridCount", backpackPanel);
-        Item[] bagItems = new Item[12];
+        Item[] bagItems = new Item[14];
         for (int i = 0; i < bagItems.Length; i++)
         {
             Item bagItem = bagItems[i] = slot("Bag", backpackPanel);

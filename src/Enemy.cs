@@ -90,6 +90,7 @@ public class Enemy : MonoBehaviour
             exploreMap.AddTiggerEvent(enemyData.Name + " is Dead!");
         }
         Debug.Log("Kill " + enemyData.Name);
+        exploreMap.triggerEnemys.Remove(this);
         Destroy(gameObject);
     }
 

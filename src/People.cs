@@ -307,6 +307,10 @@ public class People : MonoBehaviour {
         }
 
         yield return new WaitForSeconds(1);
+        if (HP > 0)
+        {
+            StartCoroutine(IE_checkAdditionalsResult());
+        }
     }
 
     /// <summary>
