@@ -49,14 +49,14 @@ public class Game : IDisposable
     }
 
     /// <summary>
-    /// What the Android host stand-in printed while the commands ran.
+    /// What the Android host stand-in printed while the action ran.
     /// </summary>
-    public static string Host(params string[] commands)
+    public static string Host(Action action)
     {
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
         Console.SetOut(output);
-        Play(commands);
+        action();
         Console.SetOut(console);
         return output.ToString();
     }

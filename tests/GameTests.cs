@@ -146,7 +146,7 @@ public class GameTests : Game
     {
         NewLife();
         People.HP = 0;
-        string host = Host("wait 0.2");
+        string host = Host(() => Play("wait 0.2"));
         Assert.Equal("You survived for 1 days", Text("SurvivalDays"));
         Assert.Contains("android: showInsertAd()", host);
         Assert.Equal(-1, PlayerPrefs.GetInt("KEY_HAVE_SURVIVAL_LIFE", -1));
@@ -231,7 +231,7 @@ public class GameTests : Game
         Map("Home").mapData.CoolingTime = 1;
         for (int i = 1; i <= 5; i++)
         {
-            string host = Host("click Home", "click Explore");
+            string host = Host(() => Play("click Home", "click Explore"));
             Assert.Equal(i == 5, host.Contains("showInsertAd"));
             Play("wait 3", "click Leave", "click CloseFound");
         }
