@@ -37,7 +37,7 @@ public static class Program
     {
         Scenes.Register();
         SceneManager.LoadScene("Splash");
-        while (SceneManager.GetActiveScene().name != "Game")
+        while (SceneManager.GetActiveScene().name != "Game" && Time.time < 60)
         {
             Engine.RunFrame();
         }

@@ -41,11 +41,14 @@ public class GameTests : Game
         NewLife();
         Play("click BackpackButton", "click Bag_0", "click Use", "drag Bag_2 Bag_5", "click CloseEquipment", "click Forest", "wait 30");
         People.additionalStatus = People.AdditionalStatus.Cold;
+        People.HP = 77;
+        People.satiety = 50;
         UI_GameCanvas.controller.SetMapMove(new Vector3(0.2f, 0.7f, 0));
-        Play("click SettingButton", "click Save");
+        Play("click SettingButton");
         People saved = People;
         float hp = saved.HP, satiety = saved.satiety, thirsty = saved.thirsty, fatigue = saved.fatigue, time = TimeController.Instance.timeInDay;
         Vector3 position = saved.transform.position;
+        Play("click Save");
 
         Start();
         Assert.Null(GameObject.Find("CharacterPanel"));

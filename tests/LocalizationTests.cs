@@ -27,6 +27,8 @@ public class LocalizationTests : IDisposable
             languageObject = canvas.AddComponent<LocalizedObject>();
             languageObject.enObject = new GameObject("EN");
             languageObject.cnObject = new GameObject("CN");
+            languageObject.enObject.SetActive(false);
+            languageObject.cnObject.SetActive(false);
         });
     }
 

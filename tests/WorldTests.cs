@@ -117,7 +117,9 @@ public class WorldTests
         Assert.InRange(wander.timethink, 99, 499);
         Assert.True(target.x != 0 && Mathf.Clamp(target.x, -200, 200) == target.x && target.y == 0);
         Vector3 before = wander.transform.position;
+        int think = wander.timethink;
         Engine.Run(1);
+        Assert.Equal(think - 60, wander.timethink);
         Assert.Equal(target, wander.targetPosition);
         Assert.Equal(3, Vector3.Distance(before, wander.transform.position), 1);
         Assert.True(Vector3.Angle(wander.transform.forward, target - wander.transform.position) < 5);
@@ -224,16 +226,18 @@ public class WorldTests
         UGUIJoystick stick = null;
         World.Load(() =>
         {
-            stick = joystick(new Vector2(-100, 0));
+            stick = joystick(new Vector2(100, 0));
             driven<UGUIJoystickRotate>(stick, player = new GameObject("Ship"));
         });
         Engine.Run(0.05f);
-        Assert.True(player.transform.up.x < -0.2f);
+        Assert.True(player.transform.up.x > 0.2f);
         Engine.Run(3);
-        near(new Vector3(-1, 0, 0), player.transform.up);
-        stick.rectT_Joy.anchoredPosition = new Vector2(0, -100);
+        near(new Vector3(1, 0, 0), player.transform.up);
+        stick.rectT_Joy.anchoredPosition = new Vector2(0, 100);
+        Engine.Run(0.05f);
+        Assert.True(player.transform.up.y > 0.2f);
         Engine.Run(3);
-        near(new Vector3(0, -1, 0), player.transform.up);
+        near(new Vector3(0, 1, 0), player.transform.up);
     }
 
     [Fact]
