@@ -403,7 +403,7 @@ namespace UnityEngine
                 }
                 return list;
             }
-            if (value.GetType().IsSerializable && !(value is Object) && !(value is Delegate))
+            if (value.GetType().IsDefined(typeof(SerializableAttribute), false) && !(value is Object) && !(value is Delegate))
             {
                 object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
                 foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
