@@ -272,12 +272,6 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
