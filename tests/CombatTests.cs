@@ -68,8 +68,7 @@ public class CombatTests : Game
     public void HitsAboveDefenseHurtFlashAndWear()
     {
         NewLife();
-        GameObject coat = BaseObjectManager.Instance.GetResourceByName("coat");
-        UI_GameCanvas.controller.BackpackPanel.PutBackpackItem(coat.GetComponent<SpriteRenderer>().sprite, 1, coat, 1);
+        Put("coat", 1);
         Play("click BackpackButton", "click Bag_5", "click Use", "click CloseEquipment");
         Assert.Equal(13, People.defense);
         People.BeAttacked(10, 1);

@@ -61,6 +61,15 @@ public class Game : IDisposable
         return output.ToString();
     }
 
+    /// <summary>
+    /// Puts count of the item into the backpack, as found loot is put.
+    /// </summary>
+    public static void Put(string id, float count)
+    {
+        GameObject obj = BaseObjectManager.Instance.GetResourceByName(id);
+        UI_GameCanvas.controller.BackpackPanel.PutBackpackItem(obj.GetComponent<SpriteRenderer>().sprite, count, obj, 1);
+    }
+
     public static People People
     {
         get { return CareerController.Instance.people; }

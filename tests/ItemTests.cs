@@ -3,12 +3,6 @@ using Xunit;
 
 public class ItemTests : Game
 {
-    static void put(string id, float count)
-    {
-        GameObject obj = BaseObjectManager.Instance.GetResourceByName(id);
-        UI_GameCanvas.controller.BackpackPanel.PutBackpackItem(obj.GetComponent<SpriteRenderer>().sprite, count, obj, 1);
-    }
-
     [Fact]
     public void SelectingShowsWeightDescriptionAndTheUseButton()
     {
@@ -38,8 +32,8 @@ public class ItemTests : Game
         Assert.Equal("empty_bottle 1", Slot("Bag_5"));
 
         Play("click Bag_0", "click Delete", "click Bag_4", "click Delete");
-        put("mushroom", 1);
-        put("raw_meat", 1);
+        Put("mushroom", 1);
+        Put("raw_meat", 1);
         Play("click Bag_0", "click Use");
         Assert.Equal(People.AdditionalStatus.Poisoning, People.additionalStatus);
         Assert.Equal("", Slot("Bag_0"));
@@ -81,7 +75,7 @@ public class ItemTests : Game
         BaseObjectManager.Instance.GetResourceByName("apple").GetComponent<BaseObject>().Weight = 30;
         Play("click BackpackButton", "click Bag_2", "click Delete");
         Assert.Equal("3.00/50", Text("Weight"));
-        put("apple", 2);
+        Put("apple", 2);
         Play("click Bag_0", "click Delete");
         Assert.Equal("<color=#ff7030>61.00</color>/50", Text("Weight"));
     }
@@ -97,8 +91,8 @@ public class ItemTests : Game
         Assert.Equal("raw_meat 2", Slot("Bag_1"));
         Assert.Equal("pills 1", Slot("Bag_2"));
 
-        put("wood", 15);
-        put("wood", 10);
+        Put("wood", 15);
+        Put("wood", 10);
         Assert.Equal("wood 17", Slot("Bag_7"));
         Assert.Equal("wood 10", Slot("Bag_0"));
         Play("drag Bag_0 Bag_7");
@@ -121,8 +115,8 @@ public class ItemTests : Game
         Play("drag Bag_7 MeleeSlot", "drag MeleeSlot Bag_7");
         Assert.Equal("knife 1", Slot("MeleeSlot"));
         Assert.Equal("wood 2", Slot("Bag_7"));
-        put("hat", 1);
-        put("coat", 1);
+        Put("hat", 1);
+        Put("coat", 1);
         Play("click Bag_3", "click Use", "drag Bag_0 HatSlot", "drag Bag_9 HatSlot");
         Assert.Equal("hat 1", Slot("HatSlot"));
         Assert.Equal("coat 1", Slot("Bag_9"));
@@ -140,10 +134,10 @@ public class ItemTests : Game
         Assert.Equal("Ann", Text("PlayerName"));
         Assert.Equal("10", Text("Defense"));
         Play("click Bag_2", "click Delete", "click Bag_3", "click Delete", "click Bag_4", "click Delete");
-        put("coat", 1);
-        put("bag", 1);
-        put("glasses", 1);
-        put("boots", 1);
+        Put("coat", 1);
+        Put("bag", 1);
+        Put("glasses", 1);
+        Put("boots", 1);
         Play("click Bag_2", "click Use", "click Bag_3", "click Use", "click Bag_4", "click Use", "click Bag_5", "click Use");
         Assert.Equal("14", Text("Defense"));
         Assert.Equal("6", Text("MoveSpeed"));
