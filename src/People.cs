@@ -246,6 +246,7 @@ public class People : MonoBehaviour {
         {
             Debug.Log("People is dead!");
             StopAllCoroutines();
+            TimeController.Instance.StopAllCoroutines();
             if (exploreMap != null) exploreMap.ExploreFail();
             UI_GameCanvas.controller.OverPanel.OnOpenOverPanel();
             DataManager.Instance.DeleteAllData();

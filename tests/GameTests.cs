@@ -152,10 +152,15 @@ public class GameTests : Game
         string host = Host(() => Play("wait 0.2"));
         Assert.Equal("You survived for 1 days", Text("SurvivalDays"));
         Assert.Contains("android: showInsertAd()", host);
+        TimeController.Instance.timeInDay = 719.9f;
+        Play("wait 0.2");
         Assert.Equal(-1, PlayerPrefs.GetInt("KEY_HAVE_SURVIVAL_LIFE", -1));
         Play("click TryAgain");
         Assert.NotNull(GameObject.Find("CharacterPanel"));
         Assert.Null(GameObject.Find("OverPanel"));
+        Play("type NameInput Fay", "click StartButton", "wait 0.2");
+        Assert.Equal("Day 1", Text("Day"));
+        Assert.Equal(100, People.HP);
     }
 
     [Fact]
