@@ -26,7 +26,15 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            Run(line);
+            // As Unity's console: a handler's exception is printed and the game goes on.
+            try
+            {
+                Run(line);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine(e is TargetInvocationException ? e.InnerException : e);
+            }
         }
     }
 
@@ -49,7 +57,7 @@ public static class Program
     /// </summary>
     public static void Run(string line)
     {
-        string[] words = line.Split('#')[0].Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        string[] words = line.Split('#')[0].Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
         {
             return;

@@ -182,7 +182,9 @@ public static class Scenes
     static Map map(Transform parent, Vector3 position, Map.Data data)
     {
         Button b = button(data.Name, parent, null);
-        text("Name", b.transform).text = data.Name;
+        Text[] name = pair("Name", b.transform);
+        name[0].text = data.Name;
+        name[1].text = data.NameCN;
         Map m = b.gameObject.AddComponent<Map>();
         m.coolingDownTimeTxt = text("Cooling", b.transform);
         m.mapData = data;
@@ -279,13 +281,13 @@ public static class Scenes
         objects.ObjToolList = new List<GameObject> { axe, pot };
         objects.ObjOtherList = new List<GameObject> { rifleAmmo, pistolAmmo, scrap, bait, key, furniture, emptyCan, emptyBottle };
         OutputEmemy enemyData = new GameObject("EnemyData").AddComponent<OutputEmemy>();
-        enemyData.outputFileName = "Enemy";
+        enemyData.outputFileName = "EnemyData";
         enemyData.prefabs = new List<GameObject> { zombie, wolf, bear };
         OutputEquipment equipmentData = new GameObject("EquipmentData").AddComponent<OutputEquipment>();
-        equipmentData.outputFileName = "Equipment";
+        equipmentData.outputFileName = "EquipmentData";
         equipmentData.prefabs = objects.ObjEquipmentList;
         OutputWeapon weaponData = new GameObject("WeaponData").AddComponent<OutputWeapon>();
-        weaponData.outputFileName = "Weapon";
+        weaponData.outputFileName = "WeaponData";
         weaponData.prefabs = objects.ObjWeaponList;
 
         new GameObject("TimeController").AddComponent<TimeController>();
@@ -354,7 +356,6 @@ public static class Scenes
         Transform characterPanel = ui("CharacterPanel", canvas).transform;
         text("Title", characterPanel, "choose_survivor");
         Toggle[] toggles = { ui("Character1", characterPanel).AddComponent<Toggle>(), ui("Character2", characterPanel).AddComponent<Toggle>() };
-        toggles[0].isOn = true;
         Text[] describe = pair("Describe", characterPanel);
         InputField nameInput = ui("NameInput", characterPanel).AddComponent<InputField>();
         UI_CharacterPanel characterUI = characterPanel.gameObject.AddComponent<UI_CharacterPanel>();
@@ -380,6 +381,7 @@ public static class Scenes
                 }
             });
         }
+        toggles[0].isOn = true;
         button("StartButton", characterPanel, characterUI.OnStartNewGame, "start");
         LocalizedObject logo = ui("Logo", characterPanel).AddComponent<LocalizedObject>();
         logo.enObject = image("LogoEN", logo.transform).gameObject;

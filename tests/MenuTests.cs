@@ -110,7 +110,7 @@ public class MenuTests : Game
             Play("menu BaseObjectManager Output" + item + "DataShow");
             Assert.Contains(item == "Drink" ? "Water" : "\t", File.ReadAllText(Path.Combine(Application.dataPath, "Output", item + ".txt")));
         }
-        string enemies = Path.Combine(Application.dataPath, "Output", "Enemy.txt");
+        string enemies = Path.Combine(Application.dataPath, "Output", "EnemyData.txt");
         Play("menu EnemyData OutputDataOnlyShow");
         Assert.StartsWith("HP\t\tDefense", File.ReadAllText(enemies));
         Play("menu EnemyData OutputData");
@@ -121,13 +121,13 @@ public class MenuTests : Game
         Assert.Equal(99, zombie.HP);
         Assert.Equal(5, zombie.Defense);
 
-        string weapons = Path.Combine(Application.dataPath, "Output", "Weapon.txt");
+        string weapons = Path.Combine(Application.dataPath, "Output", "WeaponData.txt");
         Play("menu WeaponData OutputData");
         File.WriteAllText(weapons, File.ReadAllText(weapons).Replace("60 3 6", "70 2 8"));
         Play("menu WeaponData ResetData");
         Assert.Equal(8, Get<Weapon>("rifle").weaponData.Distance);
 
-        string equipment = Path.Combine(Application.dataPath, "Output", "Equipment.txt");
+        string equipment = Path.Combine(Application.dataPath, "Output", "EquipmentData.txt");
         Play("menu EquipmentData OutputData");
         File.WriteAllText(equipment, File.ReadAllText(equipment).Replace("0 0 4 0 0 Knapsack", "0 0 6 0 0 Knapsack"));
         Play("menu EquipmentData ResetData");

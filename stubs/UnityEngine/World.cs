@@ -194,8 +194,9 @@ namespace UnityEngine
     {
         public float duration = 5;
         public bool loop = true;
-        private bool playing;
-        private float startTime;
+        // Plays on awake, as Unity's default.
+        private bool playing = true;
+        private float startTime = Time.time;
 
         public bool isPlaying
         {
