@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using DRADELIX;
 
@@ -64,7 +65,7 @@ public class DataManager : SingletonMonoBehaviour<DataManager>
     {
         string[] strs = vector_str.Trim('(', ')').Split(',');
 
-        return new Vector3(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2]));
+        return new Vector3(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture));
     }
 
     public float GetHP()
@@ -118,8 +119,8 @@ public class DataManager : SingletonMonoBehaviour<DataManager>
         PlayerPrefs.SetInt("KEY_SURVIVAL_DAY_COUNT", TimeController.Instance.survivalDayCount);
         PlayerPrefs.SetFloat("KEY_TIME_IN_DAY", TimeController.Instance.timeInDay);
         //Map
-        PlayerPrefs.SetString("KEY_MAP_POSITION", UI_GameCanvas.controller.GetMapMove().ToString());
-        PlayerPrefs.SetString("KEY_PLAYER_POSITION", CareerController.Instance.people.transform.position.ToString());
+        PlayerPrefs.SetString("KEY_MAP_POSITION", UI_GameCanvas.controller.GetMapMove().ToString("R"));
+        PlayerPrefs.SetString("KEY_PLAYER_POSITION", CareerController.Instance.people.transform.position.ToString("R"));
         //People
         PlayerPrefs.SetFloat("KEY_HP", CareerController.Instance.people.HP);
         PlayerPrefs.SetFloat("KEY_SATIETY", CareerController.Instance.people.satiety);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -72,7 +73,7 @@ public class Item : MonoBehaviour, IDropHandler
         GameObject obj = BaseObjectManager.Instance.GetResourceByName(strs[0]);
         if (obj != null)
         {
-            ResetGridItem(true, obj.GetComponent<SpriteRenderer>().sprite, strs[1].ToString(), obj, float.Parse(strs[2]));
+            ResetGridItem(true, obj.GetComponent<SpriteRenderer>().sprite, strs[1].ToString(), obj, float.Parse(strs[2], CultureInfo.InvariantCulture));
         }
 
     }
@@ -300,6 +301,6 @@ public class Item : MonoBehaviour, IDropHandler
     public string GetItemFormatData()
     {
         if (resourceObj == null) return string.Empty;
-        return resourceObj.GetComponent<BaseObject>().ID + "," + countTxt.text + "," + completeImg.fillAmount;
+        return resourceObj.GetComponent<BaseObject>().ID + "," + countTxt.text + "," + completeImg.fillAmount.ToString(CultureInfo.InvariantCulture);
     }
 }

@@ -115,7 +115,7 @@ public class Map : MonoBehaviour
         isChinese = LocalizationManager.instance.IsChinese();
         if (mapData.type == Type.Hide)
         {
-            if (UI_GameCanvas.controller.BackpackPanel.IsHaveTheResource(mapData.EspecialObject.specialObj.GetComponent<BaseObject>().ID, mapData.EspecialObject.needCount, mapData.EspecialObject.isSpecialObjReduce))
+            if (UI_GameCanvas.controller.BackpackPanel.IsHaveTheResource(mapData.EspecialObject.specialObj.GetComponent<BaseObject>().ID, mapData.EspecialObject.needCount, false))
             {
                 this.gameObject.SetActive(true);
             }

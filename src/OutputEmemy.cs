@@ -2,8 +2,8 @@
  * Editor context-menu actions that write the Enemy stats of each listed prefab to a text file in
  * the project's Output folder under Assets, and read them back. OutputData writes a header line
  * and then one space-separated row per prefab, in list order. OutputDataOnlyShow writes the same
- * values padded with tabs for reading by eye. ResetData parses the space-separated rows back,
- * matching file row i+1 to prefabs[i].
+ * values padded with tabs for reading by eye, to its own file (name + "Show"). ResetData parses the
+ * space-separated rows back, matching file row i+1 to prefabs[i].
  */
 using UnityEngine;
 using System.IO;
@@ -62,7 +62,7 @@ public class OutputEmemy : MonoBehaviour {
     {
         Debug.Log("Output Only Show....");
 
-        string path = Application.dataPath + "/Output/" + outputFileName + ".txt";
+        string path = Application.dataPath + "/Output/" + outputFileName + "Show.txt";
 
         StreamWriter sw = null;
 

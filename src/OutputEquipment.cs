@@ -1,8 +1,9 @@
 /*
  * Editor context-menu actions that write the Equipment stats of each listed prefab to a text file
  * in the Output folder under Assets, and load them back. OutputData writes space-separated rows
- * for re-reading, OutputDataOnlyShow writes a tab-padded copy for viewing, and ResetData parses
- * the rows into each prefab's equipmentData. Row i+1 always maps to prefabs[i].
+ * for re-reading, OutputDataOnlyShow writes a tab-padded copy for viewing to its own file (name +
+ * "Show"), and ResetData parses the rows into each prefab's equipmentData. Row i+1 always maps to
+ * prefabs[i].
  */
 using UnityEngine;
 using System.IO;
@@ -61,7 +62,7 @@ public class OutputEquipment : MonoBehaviour {
     {
         Debug.Log("Output Only Show....");
 
-        string path = Application.dataPath + "/Output/" + outputFileName + ".txt";
+        string path = Application.dataPath + "/Output/" + outputFileName + "Show.txt";
 
         StreamWriter sw = null;
 

@@ -1,7 +1,8 @@
 /*
  * Editor context-menu actions that write the Weapon stats of each listed prefab to a text file and
  * read them back. OutputData writes space-separated rows, OutputDataOnlyShow writes a tab-padded
- * copy for viewing, and ResetData parses rows back by matching row i+1 to prefabs[i].
+ * copy for viewing to its own file (name + "Show"), and ResetData parses rows back by matching
+ * row i+1 to prefabs[i].
  */
 using UnityEngine;
 using System.IO;
@@ -56,7 +57,7 @@ public class OutputWeapon : MonoBehaviour {
     {
         Debug.Log("Output Only Show....");
 
-        string path = Application.dataPath + "/Output/" + outputFileName + ".txt";
+        string path = Application.dataPath + "/Output/" + outputFileName + "Show.txt";
 
         StreamWriter sw = null;
 

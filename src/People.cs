@@ -247,6 +247,12 @@ public class People : MonoBehaviour {
             Debug.Log("People is dead!");
             StopAllCoroutines();
             TimeController.Instance.StopAllCoroutines();
+            if (isMoveProgress)
+            {//移动中死亡：结束移动
+                Time.timeScale = 1;
+                isMoveProgress = false;
+                soundAudio.Stop();
+            }
             if (exploreMap != null) exploreMap.ExploreFail();
             UI_GameCanvas.controller.OverPanel.OnOpenOverPanel();
             DataManager.Instance.DeleteAllData();
@@ -622,7 +628,7 @@ public class People : MonoBehaviour {
             if (IsOverweight())
             {//超进行移动速度减慢
 
-                moveDistance = Time.deltaTime * moveSpeed * 0.1f * 0.03f / OverweightPercentage();
+                moveDistance = Time.deltaTime * moveSpeed * 0.1f * 0.03f / (0.03f + OverweightPercentage());
             }
             else
             {

@@ -32,7 +32,7 @@ public class TimeController : SingletonMonoBehaviour<TimeController>
         {
             timeInDay += Time.deltaTime;
 
-            yield return new WaitForSeconds(Time.deltaTime);
+            yield return null;
         }
 
         survivalDayCount++;

@@ -189,6 +189,7 @@ public class UI_BackpackPanel : MonoBehaviour
             int half = Mathf.CeilToInt (allCount / 2);
             items[selectIndex].ResetGridItem (items[selectIndex], allCount - half);
             items[getTheNullGridItemIndex ()].ResetGridItem (items[selectIndex], half);
+            checkItemCount (selectIndex);
             ResetBackpackUseData ();
         }
     }
@@ -276,7 +277,7 @@ public class UI_BackpackPanel : MonoBehaviour
         for (int i = 0; i < items.Length; i++) {//背包中是否已有该物品
             if (items[i].resourceObj && items[i].resourceObj.GetComponent<BaseObject> ().ID == obj.GetComponent<BaseObject>().ID) {
                 float c = float.Parse(items[i].countTxt.text) + count;
-                if (c < items[i].resourceObj.GetComponent<BaseObject>().StackCount) {
+                if (c <= items[i].resourceObj.GetComponent<BaseObject>().StackCount) {
                     items[i].ResetGridItem (items[i], c);
                     return true;
                 }

@@ -45,12 +45,15 @@ public class GameTests : Game
         People.satiety = 50;
         UI_GameCanvas.controller.SetMapMove(new Vector3(0.2f, 0.7f, 0));
         Play("click SettingButton");
+        Get<Item>("SecondSlot").completeImg.fillAmount = 0.75f;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         People saved = People;
         float hp = saved.HP, satiety = saved.satiety, thirsty = saved.thirsty, fatigue = saved.fatigue, time = TimeController.Instance.timeInDay;
         Vector3 position = saved.transform.position;
         Play("click Save");
 
         Start();
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         Assert.Null(GameObject.Find("CharacterPanel"));
         Assert.Equal("Hunter", People.name);
         Assert.Equal(1, TimeController.Instance.survivalDayCount);
@@ -63,6 +66,7 @@ public class GameTests : Game
         Assert.True(Vector3.Distance(position, People.transform.position) < 0.01f);
         Assert.Equal(0.2f, UI_GameCanvas.controller.GetMapMove().x, 2);
         Assert.Equal("pistol 1", Slot("SecondSlot"));
+        Assert.Equal(0.75f, Get<Item>("SecondSlot").completeImg.fillAmount);
         Assert.Equal("apple 2", Slot("Bag_5"));
         Assert.Equal("pistol_ammo 10", Slot("Bag_1"));
         Assert.Equal("", Slot("Bag_2"));
@@ -88,6 +92,9 @@ public class GameTests : Game
         Play("wait 60");
         Assert.Equal("02:00", Text("Time"));
         Assert.Equal(60f / 720, Get<UnityEngine.UI.Image>("TimeBar").fillAmount, 2);
+        float timeInDay = TimeController.Instance.timeInDay, time = Time.time;
+        Play("click Forest", "wait 1");
+        Assert.Equal(Time.time - time, TimeController.Instance.timeInDay - timeInDay, 2);
         Play("wait 661");
         Assert.Equal("Day 2", Text("Day"));
         Assert.Equal(2, PlayerPrefs.GetInt("KEY_SURVIVAL_DAY_COUNT"));
@@ -148,6 +155,7 @@ public class GameTests : Game
     public void DeathShowsTheDaysAsksForAnAdAndTryAgainStartsOver()
     {
         NewLife();
+        Play("click Forest");
         People.HP = 0;
         string host = Host(() => Play("wait 0.2"));
         Assert.Equal("You survived for 1 days", Text("SurvivalDays"));
@@ -161,6 +169,7 @@ public class GameTests : Game
         Play("type NameInput Fay", "click StartButton", "wait 0.2");
         Assert.Equal("Day 1", Text("Day"));
         Assert.Equal(100, People.HP);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -191,6 +200,12 @@ public class GameTests : Game
         Play("click Forest", "wait 1");
         Assert.Equal(20, Time.timeScale);
         Assert.True(Vector3.Distance(People.transform.position, Map("Forest").transform.position) > 1);
+
+        NewLife();
+        BaseObjectManager.Instance.GetResourceByName("apple").GetComponent<BaseObject>().Weight = 23.75f;
+        UI_GameCanvas.controller.BackpackPanel.ResetBackpackUseData();
+        Play("click Forest", "wait 0.1");
+        Assert.True(Vector3.Distance(People.transform.position, Map("Forest").transform.position) > 2.1f);
     }
 
     [Fact]
@@ -203,6 +218,10 @@ public class GameTests : Game
         Assert.Equal("key 1", Slot("Bag_8"));
         Start();
         Assert.NotNull(GameObject.Find("Bunker"));
+        Map("Bunker").mapData.EspecialObject.isSpecialObjReduce = true;
+        Object.Instantiate(Map("Bunker").gameObject);
+        Play("wait 0.1");
+        Assert.Equal("key 1", Slot("Bag_8"));
     }
 
     [Fact]

@@ -44,7 +44,7 @@ public class KitTests
         float bg, fx;
         mixer.GetFloat("BG", out bg);
         mixer.GetFloat("FX", out fx);
-        Assert.Equal(0, bg);
+        Assert.Equal(-80, bg);
         Assert.Equal(1, fx);
         Assert.False(audio.IsMusicPlay());
 
@@ -55,7 +55,7 @@ public class KitTests
 
         audio.SetSoundState(false);
         mixer.GetFloat("FX", out fx);
-        Assert.Equal(0, fx);
+        Assert.Equal(-80, fx);
         Assert.Equal(-1, PlayerPrefs.GetInt("AUDIO_SOUND_STATE"));
         audio.PlaySoundByNewObj(new AudioClip(), 1);
         Assert.Empty(Resources.FindObjectsOfTypeAll<AudioSource>());

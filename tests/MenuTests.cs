@@ -35,7 +35,7 @@ public class MenuTests : Game
         Play("toggle Music off", "toggle Sound off");
         float bg;
         AudioController.Instance.audioMixer.GetFloat("BG", out bg);
-        Assert.Equal(0, bg);
+        Assert.Equal(-80, bg);
         Assert.Equal(-1, PlayerPrefs.GetInt("AUDIO_SOUND_STATE"));
         Play("click CloseSetting");
         Assert.Equal(20, Time.timeScale);
@@ -111,9 +111,8 @@ public class MenuTests : Game
             Assert.Contains(item == "Drink" ? "Water" : "\t", File.ReadAllText(Path.Combine(Application.dataPath, "Output", item + ".txt")));
         }
         string enemies = Path.Combine(Application.dataPath, "Output", "EnemyData.txt");
-        Play("menu EnemyData OutputDataOnlyShow");
-        Assert.StartsWith("HP\t\tDefense", File.ReadAllText(enemies));
-        Play("menu EnemyData OutputData");
+        Play("menu EnemyData OutputData", "menu EnemyData OutputDataOnlyShow");
+        Assert.StartsWith("HP\t\tDefense", File.ReadAllText(enemies.Replace("Data.txt", "DataShow.txt")));
         Assert.Equal("40 2 14 1.2 1 3 0.2  Zombie", File.ReadAllLines(enemies)[1]);
         File.WriteAllText(enemies, File.ReadAllText(enemies).Replace("40 2 14", "99 5 14"));
         Play("menu EnemyData ResetData");
@@ -122,7 +121,7 @@ public class MenuTests : Game
         Assert.Equal(5, zombie.Defense);
 
         string weapons = Path.Combine(Application.dataPath, "Output", "WeaponData.txt");
-        Play("menu WeaponData OutputData");
+        Play("menu WeaponData OutputData", "menu WeaponData OutputDataOnlyShow");
         File.WriteAllText(weapons, File.ReadAllText(weapons).Replace("60 3 6", "70 2 8"));
         Play("menu WeaponData ResetData");
         Assert.Equal(8, Get<Weapon>("rifle").weaponData.Distance);

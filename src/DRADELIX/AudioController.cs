@@ -1,8 +1,8 @@
 /*
  * Keeps on/off flags for music and sound effects, saves them in PlayerPrefs and mirrors each onto
- * an exposed AudioMixer parameter. Start loads the saved flags and pushes them to the mixer; a
- * missing key counts as on. Each setter updates the flag, the mixer and the saved key together.
- * PlaySoundByNewObj plays a clip only while sound is on.
+ * an exposed AudioMixer volume in dB (-80 mutes). Start loads the saved flags and pushes them to
+ * the mixer; a missing key counts as on. Each setter updates the flag, the mixer and the saved key
+ * together. PlaySoundByNewObj plays a clip only while sound is on.
  */
 using UnityEngine;
 using UnityEngine.Audio;
@@ -27,13 +27,13 @@ namespace DRADELIX
             if(_musicState) 
                 audioMixer.SetFloat(BGName,1);
             else
-                audioMixer.SetFloat(BGName, 0);
+                audioMixer.SetFloat(BGName, -80);
 
             _soundState = PlayerPrefs.GetInt("AUDIO_SOUND_STATE", 1) == 1 ? true : false;
             if (_soundState) 
                 audioMixer.SetFloat(FXName, 1);
             else
-                audioMixer.SetFloat(FXName, 0);
+                audioMixer.SetFloat(FXName, -80);
         }
 
         public bool IsMusicPlay()
@@ -55,9 +55,9 @@ namespace DRADELIX
         public void SetMusicState(bool state)
         {
             _musicState = state;
-            // Writes 1 or 0 to the parameter named by BGName. The parameter must be exposed on
+            // Writes 1 or -80 dB to the parameter named by BGName. The parameter must be exposed on
             // audioMixer under that name, or SetFloat returns false and nothing changes.
-            audioMixer.SetFloat(BGName, state ? 1 : 0);
+            audioMixer.SetFloat(BGName, state ? 1 : -80);
 
             PlayerPrefs.SetInt("AUDIO_MUSIC_STATE", state ? 1: -1);
         }
@@ -65,7 +65,7 @@ namespace DRADELIX
         public void SetSoundState(bool state)
         {
             _soundState = state;
-            audioMixer.SetFloat(FXName, state ? 1 : 0);
+            audioMixer.SetFloat(FXName, state ? 1 : -80);
 
             PlayerPrefs.SetInt("AUDIO_SOUND_STATE", state ? 1 : -1);
         }

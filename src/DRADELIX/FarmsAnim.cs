@@ -1,5 +1,5 @@
 /*
- * Plays a flip-book by enabling one child object at a time. Start hides every frame but the first,
+ * Plays a flip-book by enabling one child object at a time. Start shows only frames[lastFrameIndex],
  * then IR_changeFrame runs every animTime seconds: it hides lastFrameIndex, advances it with a
  * wrap to 0, and shows the new frame.
  */
@@ -28,9 +28,9 @@ namespace DRADELIX
 
         private void Start()
         {
-            for (int i = 1; i < frames.Length; i++)
+            for (int i = 0; i < frames.Length; i++)
             {
-                frames[i].SetActive(false);
+                frames[i].SetActive(i == lastFrameIndex);
             }
             // InvokeRepeating finds the method by its string name, so renaming IR_changeFrame
             // silently stops the animation.
